@@ -1,0 +1,12 @@
+using Model;
+
+namespace Hotfix
+{
+    public class Login : Entity
+    {
+        public void Awake()
+        {
+            AddComponent<LoginUI>();
+        }
+    }
+}
