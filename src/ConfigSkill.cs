@@ -48,7 +48,7 @@ namespace Hotfix
         public static void Init()
         {
             // The collection initializer calls Add for each HeroType, so listing a class twice
-            // throws ArgumentException. Skill Ids run 1–15 for SwordMan and from 101, 201, … 801
+            // throws ArgumentException. Skill Ids run 1–15 for Sword and from 101, 201, … 801
             // for the other classes. They must be unique across all classes because SkillIdMap is
             // keyed by Id alone. Key is not unique: "s3", "s6", "s7", "s8", "s9", "s12", "s13",
             // "s14" and "s105" each appear on more than one entry, so nothing may index skills by
@@ -62,7 +62,7 @@ namespace Hotfix
             SkillMap = new Dictionary<HeroType, List<Skill>>
             {
                 {
-                    HeroType.SwordMan, new List<Skill>
+                    HeroType.Sword, new List<Skill>
                     {
                         new Skill{Id = 1,
                             Key = "s1",
@@ -215,7 +215,7 @@ namespace Hotfix
                     }
                 },
                 {
-                    HeroType.SpearMan, new List<Skill>
+                    HeroType.Knight, new List<Skill>
                     {
                         new Skill{Id = 101,
                             Key = "s101",
@@ -288,7 +288,7 @@ namespace Hotfix
                     }
                 },
                 {
-                    HeroType.Knight, new List<Skill>
+                    HeroType.Crusader, new List<Skill>
                     {
                         new Skill{Id = 201,
                             Key = "s201",
@@ -437,7 +437,7 @@ namespace Hotfix
                     }
                 },
                 {
-                    HeroType.Poisoner, new List<Skill>
+                    HeroType.Rogue, new List<Skill>
                     {
                         new Skill{Id = 401,
                             Key = "s401",
@@ -600,7 +600,7 @@ namespace Hotfix
                         },
                     }
                 },
-                {   HeroType.MagicSwordMan, new List<Skill>
+                {   HeroType.Sage, new List<Skill>
                     {
                         new Skill{Id = 601,
                             Key = "s601",

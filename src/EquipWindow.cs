@@ -69,7 +69,7 @@ namespace Hotfix
 				gameObject = null;
 				// Releases the load made in Init, once per panel, because the path is cleared
 				// right after.
-				App.Scene.GetComponent<ResourceComponent>().UnloadRes(assetPath);
+				App.Res.UnloadRes(assetPath);
 				assetPath = null;
 			}
 
@@ -81,7 +81,7 @@ namespace Hotfix
 			data = d;
 
 			assetPath = "UI/Main/Equip/ItemPanel.prefab";
-			gameObject = (GameObject) UnityEngine.Object.Instantiate(App.Scene.GetComponent<ResourceComponent>().LoadResAtPath(assetPath));
+			gameObject = (GameObject) UnityEngine.Object.Instantiate(App.Res.LoadResAtPath(assetPath));
 
 			//装备基本信息
 			Equipment e = data.GetConfig();

@@ -1,5 +1,6 @@
 using System;
 using DG.Tweening;
+using Hotfix.Dto;
 using Model;
 using UnityEngine;
 using UnityEngine.UI;
@@ -51,7 +52,7 @@ namespace Hotfix
 
             App.Res.UnloadRes(iconName);
             iconName = null;
-            App.Scene.GetComponent<ResourceComponent>().UnloadRes(objName);
+            App.Res.UnloadRes(objName);
             base.Dispose();
         }
 
@@ -62,7 +63,7 @@ namespace Hotfix
             objName =GetCardName(HeroQuality.Silver);
             // Instantiated with worldPositionStays false so the card takes the slot's local
             // placement.
-            gameObject = UnityEngine.Object.Instantiate(App.Scene.GetComponent<ResourceComponent>().LoadResAtPath(objName), c, false) as GameObject;
+            gameObject = UnityEngine.Object.Instantiate(App.Res.LoadResAtPath(objName), c, false) as GameObject;
 
             // Monsters and heroes load portraits from different folders. For TypeId 5 the path is
             // UI/Monster/M5/monster5_h.png for a monster or UI/Hero/Hero5/icon5_h.png for a hero.

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using Hotfix.Dto;
-using Unity.Model;
 
 namespace Hotfix
 {

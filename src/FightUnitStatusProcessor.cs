@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using Hotfix.Dto;
-using Unity.Model;
 
 namespace Hotfix
 {

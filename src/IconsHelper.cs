@@ -96,7 +96,7 @@ namespace Hotfix
             }
             throw new Exception("icon key null: " + key);
         }
-        public static Sprite GetEquipIcon(string key)
+        public static Sprite GetEquipIcon(this string key)
         {
             if (equipmentIconMap.TryGetValue(key, out var v))
             {

@@ -9,7 +9,7 @@ namespace Hotfix
         /// Hex RGB without a leading '#', which AddColorType adds. Negative types and types above 4
         /// get the same grey as 0.
         /// </summary>
-        public static string GetRareColor(int rareType)
+        public static string GetRareColor(this int rareType)
         {
             switch (rareType)
             {
@@ -176,7 +176,7 @@ namespace Hotfix
         /// Returns format templates with {0}; rate types add %. Example: Atk with 12 shows "物攻
         /// +12". Unlisted types return an empty template.
         /// </summary>
-        public static string GetTypeName(EquipmentValueType baseType)
+        public static string GetTypeName(this EquipmentValueType baseType)
         {
             switch (baseType)
             {

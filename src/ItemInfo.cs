@@ -15,7 +15,7 @@ namespace Hotfix
             public string Content;
         }
 
-        public static void Show(ItemInfoSingle[] singles)
+        public static void Show(params ItemInfoSingle[] singles)
         {
             PopUpWindow.PopUp<ItemInfo, ItemInfoSingle[]>(singles);
         }

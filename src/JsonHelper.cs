@@ -43,7 +43,7 @@ namespace Hotfix
 
         public static object FromJson(Type type, string str)
         {
-            var one = JsonMapper.ToObject(type, str);
+            var one = JsonMapper.ToObject(str, type);
             if (one is ISupportInitialize i)
             {
                 i.EndInit();

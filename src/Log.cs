@@ -1,7 +1,6 @@
 using UnityEngine;
 using Model;
 using System;
-using ILRuntime.Runtime;
 
 
 namespace Hotfix

@@ -90,7 +90,7 @@ namespace Hotfix
         public virtual void LoadRes(string path)
         {
             assetPath = path;
-            gameObject = Object.Instantiate(Model.App.Scene.GetComponent<ResourceComponent>().LoadResAtPath<GameObject>(assetPath));
+            gameObject = UnityEngine.Object.Instantiate(Model.App.Scene.GetComponent<ResourceComponent>().LoadResAtPath<GameObject>(assetPath));
             body = UIHelper.GetRefComponent<RectTransform>(gameObject, "body");
             mask = UIHelper.GetRefComponent<Image>(gameObject, "mask");
             ClickTriggerListener.Get(mask.gameObject).onClick = Remove;

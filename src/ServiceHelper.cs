@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
 using BestHTTP;
-using BestHTTP.Cookies;
 using LitJson;
 using Model;
 using Model.Configuration;

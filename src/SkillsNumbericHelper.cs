@@ -232,7 +232,7 @@ namespace Hotfix
         /// This numbering is separate from GetHeroTypeByType and also covers base classes. Example:
         /// Knight gives "card_type_hero2". Unlisted types give 15.
         /// </summary>
-        public static string GetHeroTypeKey(HeroType type)
+        public static string GetHeroTypeKey(this HeroType type)
         {
             int itype;
             switch (type)

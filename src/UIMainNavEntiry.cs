@@ -27,7 +27,7 @@ namespace Hotfix
 
         protected abstract void ToggleChanged(int index);
 
-        protected void SetToggles(Toggle[] tgs)
+        protected void SetToggles(params Toggle[] tgs)
         {
             toggles = tgs;
             UIHelper.AddMultiToggles(toggles, OnToggleChanged);

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using Config;
 using UnityEngine;
 
 namespace Hotfix.Dto
@@ -645,7 +644,7 @@ namespace Hotfix.Dto
         {
             long mdef = HeroStatusHelper.GetMDef(self.GetTotalVit(), self.GetTotalInt());
             //额外的mdef
-            if (self.RoundSatuses.TryGetValue(RoundStatusType.Def, out var list))
+            if (self.RoundSatuses.TryGetValue(RoundStatusType.Mdef, out var list))
             {
                 foreach (var value in list)
                 {

@@ -1,0 +1,91 @@
+namespace Hotfix.Dto
+{
+    /// <summary>
+    /// Kinds of status a unit carries in a round (RoundUnit.RoundSatuses). None (0) means no status.
+    /// </summary>
+    public enum RoundStatusType
+    {
+        None = 0,
+
+        // Added to the unit's stats.
+        Str,
+        Agi,
+        Vit,
+        Int,
+        Dex,
+        Luk,
+        Atk,
+        Matk,
+        Def,
+        Mdef,
+        Hit,
+        Flee,
+        CriDamage,
+        FinalDmgReduce,
+
+        // From the worn equipment.
+        Equip_Atk,
+        Equip_AtkRate,
+        Equip_Matk,
+        Equip_MatkRate,
+        Equip_Def,
+        Equip_DefRate,
+        Equip_Mdef,
+        Equip_MdefRate,
+        Equip_Hp,
+        Equip_HpRate,
+        Equip_Hit,
+        Equip_HitRate,
+        Equip_Flee,
+        Equip_FleeRate,
+
+        // Class skills.
+        KnightDoubleAtk,
+        KnightReAtk,
+        CrusaderDef,
+        CrusaderHpBurn,
+        CrusaderReflect,
+        RoguePoison,
+        RoguePoisonDep,
+        WizardShield,
+        MagicElement,
+        SageAutoHeal,
+        SageAutoSpawn,
+        PriestDoubleDmg,
+        PriestRecover,
+        PriestResurrect,
+        MonkS1,
+        MonkS2,
+        MonkS3,
+        MonkS4,
+
+        // From the inlaid cards.
+        Card_1044,
+        Card_Agi2I,
+        Card_Agi2V,
+        Card_CriAdded,
+        Card_CriDmgEffect,
+        Card_CriDmgRateAdded,
+        Card_CriReduceDmgRate,
+        Card_DefRateMdefRateAdded,
+        Card_FinalAtkRateAdded,
+        Card_FinalDmgReduce,
+        Card_FinalHpRateAdded,
+        Card_FinalMatkRateAdded,
+        Card_FleeFinalAtkRateAdded,
+        Card_FleeFinalMatkRateAdded,
+        Card_Get1KLukAfter5s,
+        Card_HeroDamage,
+        Card_HeroReduce,
+        Card_HitAdded,
+        Card_IgnoreDef,
+        Card_IgnoreMdef,
+        Card_Luk2S,
+        Card_Luk2V,
+        Card_LukFlee,
+        Card_RecoverHpAfter5sByAtk,
+        Card_RecoverHpAfter5sByMatk,
+        Card_Vit2I,
+        Card_Vit2S,
+    }
+}

@@ -1,0 +1,16 @@
+// Stands in for BestHTTP's HTTPMethods enum.
+namespace BestHTTP
+{
+    public enum HTTPMethods : byte
+    {
+        Get,
+        Head,
+        Post,
+        Put,
+        Delete,
+        Patch,
+        Merge,
+        Options,
+        Connect
+    }
+}
