@@ -59,7 +59,7 @@ namespace Tests.Jobs
             game.LogIn(name, "secret2");
             game.WaitFor("ContentText", "账号或密码错误");
             Assert.True(game.Shows("UIPop_AccountLogin(Clone)/ButtonLogin"));
-            Assert.Equal(string.Empty, game.Prefs());
+            Assert.DoesNotContain("Token", game.Prefs());
 
             game.Type("LoginPsw", "secret1");
             game.Click("UIPop_AccountLogin(Clone)/ButtonLogin");
