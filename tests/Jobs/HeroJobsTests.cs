@@ -1,0 +1,104 @@
+using System.Linq;
+using Hotfix;
+using Hotfix.Dto;
+using Xunit;
+
+namespace Tests.Jobs
+{
+    public class HeroJobsTests
+    {
+        [Fact]
+        public void ViewStats_ShowsLevelExpAndStats()
+        {
+            using var game = Game.EnterNewPlayer(p =>
+            {
+                p.Hero.Level = 2;
+                p.Hero.Exp = 40;
+                p.Hero.Str = 20;
+                p.Hero.Vit = 30;
+                p.Hero.Int = 10;
+                var piece = new ClientEquipment
+                {
+                    Id = TestServer.Instance.State.NewId(),
+                    EquipmentId = 1,
+                    BaseValues = new System.Collections.Generic.List<ClientEquipBase>
+                    {
+                        new ClientEquipBase { ValueType = EquipmentValueType.Atk, Value = 7 },
+                        new ClientEquipBase { ValueType = EquipmentValueType.Def, Value = 5 },
+                    },
+                    BonusValues = new System.Collections.Generic.List<ClientEquipBase>(),
+                    InlayCards = new System.Collections.Generic.List<int>(),
+                };
+                p.Player.Equipments.Add(piece);
+                p.Package.Equipments.Add(piece);
+            });
+            game.WaitFor("GroupStatus/Level/Name", "Text=\"h");
+            Assert.Equal("2", game.TextOf("GroupStatus/Level/Level"));
+            Assert.Equal("30/60", game.TextOf("GroupStatus/Level/Exp"));
+            game.WaitFor("GroupStatus/Level/ExpSlider Slider=0.5");
+            Assert.Equal("24", game.TextOf("TexValueAtk"));
+            Assert.Equal("162", game.TextOf("TexValueDef"));
+            Assert.Equal("11-14", game.TextOf("TexValueMatk"));
+            Assert.Equal("7", game.TextOf("TexValueBAtk"));
+            Assert.Equal("5", game.TextOf("TexValueBDef"));
+            game.Click("GroupStatus/Detail/ButtonInfo");
+            game.WaitFor("UIPop_InfoWindow(Clone)", "Title", "属性说明");
+            game.Quit();
+            Assert.Empty(game.Errors);
+        }
+
+        [Fact]
+        public void AssignPoints_ClickAndLongPress_SaveAndDrop()
+        {
+            var (user, player) = TestServer.NewPlayer(p => p.Hero.Points = 5);
+            using var game = new Game();
+            game.EnterMain(user, "secret1");
+            game.WaitFor("TextPointNum", "Text=\"5\"");
+            game.Click("ItemStr/ButtonAdd");
+            Assert.Equal("3", game.TextOf("TextPointNum"));
+            Assert.Equal("+1", game.TextOf("ItemStr/TextAdded"));
+            Assert.Equal("+1", game.TextOf("TexAddAtk"));
+            game.Run("press ItemStr/ButtonAdd 1");
+            Assert.Equal("1", game.TextOf("TextPointNum"));
+            Assert.Equal("+2", game.TextOf("ItemStr/TextAdded"));
+            game.Click("ItemVit/ButtonAdd");
+            Assert.Equal("1", game.TextOf("TextPointNum"));
+            Assert.Equal("", game.TextOf("ItemVit/TextAdded"));
+
+            game.Click("ButtonNo");
+            Assert.Equal("5", game.TextOf("TextPointNum"));
+            Assert.Equal("", game.TextOf("ItemStr/TextAdded"));
+            Assert.DoesNotContain(game.Show(), l => l.Contains("ButtonYes"));
+
+            game.Click("ItemStr/ButtonAdd");
+            game.Click("ItemStr/ButtonAdd");
+            game.Click("ItemStr/ButtonRed");
+            Assert.Equal("3", game.TextOf("TextPointNum"));
+            game.Click("ButtonYes");
+            game.WaitGone("ButtonYes");
+            Assert.Equal("2", game.TextOf("ItemStr/TextBase"));
+            Assert.Equal("3", game.TextOf("TextPointNum"));
+            Assert.Equal((2, 3), TestServer.Read(() => (player.Hero.Str, player.Hero.Points)));
+            game.Quit();
+            Assert.Empty(game.Errors);
+        }
+
+        [Fact]
+        public void RefundPoints_AsksThenRestoresStatsAndPoints()
+        {
+            using var game = Game.EnterNewPlayer(p =>
+            {
+                p.Hero.Str = 10;
+                p.Hero.Points = 0;
+            });
+            game.WaitFor("ItemStr/TextBase", "Text=\"10\"");
+            game.Click("ButtonRevert");
+            game.WaitFor("UI_Alert", "Content", "是否重置属性点");
+            game.Click("ButtonOK");
+            game.WaitFor("TextPointNum", "Text=\"20\"");
+            Assert.Equal("1", game.TextOf("ItemStr/TextBase"));
+            game.Quit();
+            Assert.Empty(game.Errors);
+        }
+    }
+}
