@@ -78,13 +78,13 @@ namespace Hotfix
         }
 
         /// <summary>
-        /// After a successful level-up, only this row's text and button state are refreshed.
+        /// After a successful level-up every row is refreshed, since the coin left changed for all of them.
         /// </summary>
         private async XVoid LevelUpSkill(int skillId, int index)
         {
             if(await ApiHero.SkillLevelUp(skillId))
             {
-                CheckLevelUpCost(index);
+                UpdateSkillsLevelCost();
             }
         }
 

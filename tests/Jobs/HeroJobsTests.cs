@@ -100,5 +100,50 @@ namespace Tests.Jobs
             game.Quit();
             Assert.Empty(game.Errors);
         }
+
+        [Fact]
+        public void LevelSkill_SpendsCoinAndRaisesTheLevel()
+        {
+            var cost = 0;
+            var (user, player) = TestServer.NewPlayer(p => p.Player.Coin = cost = ConfigSkill.GetHeroSkill(15).GetLvUpCost(2));
+            using var game = new Game();
+            game.EnterMain(user, "secret1");
+            game.Click("ToggleSkill");
+            var name = ConfigSkill.GetHeroSkill(15).Name;
+            game.WaitFor("GroupSkills/Content/Item(Clone)/Name", name);
+            Assert.Equal(15, game.Show().Count(l => l.Contains("GroupSkills/Content/Item(Clone)/Name")));
+            Assert.Equal("Lv.1", game.TextOf("Item(Clone)/Level"));
+            Assert.Equal(NumberHelper.NumToShortString(cost), game.TextOf("Item(Clone)/LevelUpText"));
+            Assert.EndsWith("(interactable=True)", game.Show().Last(l => l.Contains("Item(Clone)/ButtonLevelUp")));
+
+            game.Click("Item(Clone)/ButtonLevelUp");
+            game.WaitFor("Item(Clone)/Level", "Lv.2");
+            Assert.Equal("0", game.TextOf("UIMain(Clone)/TextC"));
+            Assert.All(game.Show().Where(l => l.Contains("Item(Clone)/ButtonLevelUp")), l => Assert.EndsWith("(interactable=False)", l));
+            Assert.Equal((2, 0L), TestServer.Read(() => (player.Skills.GetSkill(15).Lv, player.Player.Coin)));
+            game.Quit();
+            Assert.Empty(game.Errors);
+        }
+
+        [Fact]
+        public void SkillQueue_SaveSendsTheQueueOnceAndAnUnchangedOneSaysSaved()
+        {
+            var (user, player) = TestServer.NewPlayer();
+            using var game = new Game();
+            game.EnterMain(user, "secret1");
+            game.Click("ToggleSet");
+            game.WaitFor("GroupSet/Content/a0(Clone)/ButtonNext");
+            game.Click("a0(Clone)/ButtonNext");
+            game.Click("a0(Clone)/ButtonNext");
+            game.Click("GroupSet/Save");
+            game.WaitFor("UI_Tip", "ContentText", "保存成功");
+            Assert.Equal(new[] { 1, 0, 0, 0, 0, 2 }, TestServer.Read(() => player.Skills.SkillQueue.ToArray()));
+            game.Run("wait 2.5");
+            game.Click("GroupSet/Save");
+            game.WaitFor("UI_Tip", "ContentText", "保存成功");
+            Assert.Single(game.Log.Split('\n'), l => l.Contains("Req:") && l.Contains("saveSkillQueue"));
+            game.Quit();
+            Assert.Empty(game.Errors);
+        }
     }
 }

@@ -50,7 +50,7 @@ namespace Tests
         /// </summary>
         public string TextOf(string name)
         {
-            var line = Show().LastOrDefault(l => l.Split(' ')[0].EndsWith("/" + name));
+            var line = Show().LastOrDefault(l => ("/" + l.Split(' ')[0]).EndsWith("/" + name));
             if (line == null)
             {
                 return null;
