@@ -52,6 +52,8 @@ namespace Hotfix
 
             Data.Skills = a.Data.Skill;
             App.Scene.GetComponent<Main>().GetComponent<UIHero>().UpdateAll();
+            // The level panel refreshes only on this event.
+            App.EventSystem.Dispatch<HeroLevelChanged>();
 
             if (FightManager.TryFight()) App.EventSystem.Dispatch<DefaultFight>();
         }

@@ -54,6 +54,8 @@ namespace Tests.Jobs
             using var game = new Game();
             game.EnterMain(user, "secret1");
             game.WaitFor("TextPointNum", "Text=\"5\"");
+            game.Click("ItemStr/ButtonRed");
+            Assert.Equal("5", game.TextOf("TextPointNum"));
             game.Click("ItemStr/ButtonAdd");
             Assert.Equal("3", game.TextOf("TextPointNum"));
             Assert.Equal("+1", game.TextOf("ItemStr/TextAdded"));
@@ -142,6 +144,145 @@ namespace Tests.Jobs
             game.Click("GroupSet/Save");
             game.WaitFor("UI_Tip", "ContentText", "保存成功");
             Assert.Single(game.Log.Split('\n'), l => l.Contains("Req:") && l.Contains("saveSkillQueue"));
+            game.Quit();
+            Assert.Empty(game.Errors);
+        }
+
+        [Fact]
+        public void SkillCatalogue_EachClassTabListsThatClassSkills()
+        {
+            using var game = Game.EnterNewPlayer();
+            game.Click("ToggleChange");
+            game.Click("GroupChange/ButtonInfo");
+            game.WaitFor("UIPop_SkillInfo(Clone)/ToggleHero8");
+            for (var i = 1; i <= 8; i++)
+            {
+                game.Click("ToggleHero" + i);
+                var expected = ConfigSkill.GetHeroSkills(SkillsNumbericHelper.GetHeroTypeByType(i)).Select(s => $"Text=\"{s.Name}\"");
+                var shown = game.Show().Where(l => l.Contains("UIPop_SkillInfo(Clone)") && l.Contains("Item(Clone)/Name "))
+                    .Select(l => l.Substring(l.IndexOf("Text=")));
+                Assert.Equal(expected, shown);
+            }
+            game.Quit();
+            Assert.Empty(game.Errors);
+        }
+
+        [Fact]
+        public void ChangeClass_WithTheRequiredSkillsChangesClassSkillsAndFight()
+        {
+            var (user, player) = TestServer.NewPlayer(p =>
+            {
+                p.Hero.Level = 10;
+                foreach (var id in SkillsNumbericHelper.GetRequireSKillByChange(HeroType.Knight))
+                {
+                    p.Skills.GetSkill(id).Lv = NumbericHelper.SkillMaxLevel;
+                }
+            });
+            using var game = new Game();
+            game.EnterMain(user, "secret1");
+            game.WaitFor("SSlot11/Card1(Clone)/Text", "Text=\"120/120\"");
+            game.Click("ToggleChange");
+            game.Click("UnReady/ButtonChange");
+            game.Click("UIPop_ChangeHero(Clone)/ButtonChange1");
+            game.WaitFor("UI_Alert", "Content", "剑卫");
+            game.Click("ButtonOK");
+            game.WaitFor("GroupChange/Ready/Desc", "当前职业", "剑卫");
+            game.WaitGone("UIPop_ChangeHero(Clone)");
+            game.WaitFor("SSlot11/Card1(Clone)/Text", "Text=\"165/165\"");
+            Assert.Equal(HeroType.Knight, TestServer.Read(() => player.Hero.HeroType));
+            game.Click("ToggleSkill");
+            game.WaitFor("GroupSkills/Content/Item(Clone)/Name", ConfigSkill.GetHeroSkill(101).Name);
+            game.Quit();
+            Assert.Empty(game.Errors);
+        }
+
+        [Fact]
+        public void ChangeClass_WithoutTheRequiredSkillsTellsWhatIsMissing()
+        {
+            using var game = Game.EnterNewPlayer();
+            game.Click("ToggleChange");
+            game.Click("UnReady/ButtonChange");
+            game.Click("UIPop_ChangeHero(Clone)/ButtonChange1");
+            game.WaitFor("UI_Tip", "ContentText", "转职剑卫所需技能等级不满足");
+            Assert.DoesNotContain(game.Show(), l => l.Contains("ButtonVip"));
+            Assert.DoesNotContain(game.Show(), l => l.Contains("UI_Alert"));
+            game.Quit();
+            Assert.Empty(game.Errors);
+        }
+
+        [Fact]
+        public void VipClassChange_ChangesTheClass()
+        {
+            var (user, player) = TestServer.NewPlayer(p => p.Player.Vip = true);
+            using var game = new Game();
+            game.EnterMain(user, "secret1");
+            game.Click("ToggleChange");
+            game.Click("GroupChange/ButtonVip");
+            game.Click("UIPop_VipChange(Clone)/ButtonChange5");
+            game.WaitFor("GroupChange/Ready/Desc", "当前职业", "大法师");
+            game.WaitGone("UIPop_VipChange(Clone)");
+            Assert.Equal(HeroType.Wizard, TestServer.Read(() => player.Hero.HeroType));
+            game.Quit();
+            Assert.Empty(game.Errors);
+        }
+
+        [Fact]
+        public void Rebirth_AtLevel99OverwritesTheHero()
+        {
+            var (user, player) = TestServer.NewPlayer(p =>
+            {
+                p.Hero.HeroType = HeroType.Knight;
+                p.Hero.Level = NumbericHelper.HeroMaxLevel;
+                p.Player.Coin = NumbericHelper.GetHeroResetCostCoin(1) + 5;
+            });
+            using var game = new Game();
+            game.EnterMain(user, "secret1");
+            game.Click("ToggleChange");
+            game.Click("Ready/ButtonReset");
+            game.WaitFor("UI_Alert", "Content", "转生");
+            game.Click("ButtonOK");
+            game.WaitFor("UIMain(Clone)/TextC", "Text=\"5\"");
+            game.WaitFor("GroupChange/UnReady/ButtonChange");
+            game.Click("ToggleStatus");
+            game.WaitFor("GroupStatus/Level/Level", "Text=\"1\"");
+            Assert.Equal((HeroType.Sword, 1, 1), TestServer.Read(() => (player.Hero.HeroType, player.Hero.Level, player.Hero.ResetProgress)));
+            game.Quit();
+            Assert.Empty(game.Errors);
+        }
+
+        [Fact]
+        public void Rebirth_UnderLevel99SaysTheLevelIsTooLow()
+        {
+            using var game = Game.EnterNewPlayer(p =>
+            {
+                p.Hero.HeroType = HeroType.Knight;
+                p.Hero.Level = NumbericHelper.HeroMaxLevel - 1;
+                p.Player.Coin = NumbericHelper.GetHeroResetCostCoin(1);
+            });
+            game.Click("ToggleChange");
+            game.Click("Ready/ButtonReset");
+            game.Click("ButtonOK");
+            game.WaitFor("UI_Tip", "ContentText", "英雄等级不足");
+            game.Quit();
+            Assert.Empty(game.Errors);
+            Assert.DoesNotContain("heroReset", game.Log);
+        }
+
+        [Fact]
+        public void AssignPoints_StopsAtTheCapWhichGrowsWithRebirths()
+        {
+            using var game = Game.EnterNewPlayer(p =>
+            {
+                p.Hero.ResetProgress = 1;
+                p.Hero.Str = 100;
+                p.Hero.Agi = 105;
+                p.Hero.Points = 100;
+            });
+            game.WaitFor("TextPointNum", "Text=\"100\"");
+            game.Click("ItemAgi/ButtonAdd");
+            Assert.Equal("100", game.TextOf("TextPointNum"));
+            game.Click("ItemStr/ButtonAdd");
+            Assert.Equal("+1", game.TextOf("ItemStr/TextAdded"));
             game.Quit();
             Assert.Empty(game.Errors);
         }
