@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Linq;
 using Hotfix;
 using Hotfix.Dto;
@@ -21,13 +22,13 @@ namespace Tests.Jobs
                 {
                     Id = TestServer.Instance.State.NewId(),
                     EquipmentId = 1,
-                    BaseValues = new System.Collections.Generic.List<ClientEquipBase>
+                    BaseValues = new List<ClientEquipBase>
                     {
                         new ClientEquipBase { ValueType = EquipmentValueType.Atk, Value = 7 },
                         new ClientEquipBase { ValueType = EquipmentValueType.Def, Value = 5 },
                     },
-                    BonusValues = new System.Collections.Generic.List<ClientEquipBase>(),
-                    InlayCards = new System.Collections.Generic.List<int>(),
+                    BonusValues = new List<ClientEquipBase>(),
+                    InlayCards = new List<int>(),
                 };
                 p.Player.Equipments.Add(piece);
                 p.Package.Equipments.Add(piece);
