@@ -8,11 +8,12 @@ namespace Hotfix.Dto
         /// <summary>
         /// The bag must already hold an equipment with this Id; otherwise Find returns null and
         /// Clear throws. The cached object is updated in place, so every reference to it sees the
-        /// new values.
+        /// new values. When the argument is the bag's own object, the hero's worn copy is the one
+        /// updated.
         /// </summary>
         public static void ReplaceEquipment(this ClientPlayerPackage self, ClientEquipment equipment)
         {
-            var cacheEquipment = self.Equipments.Find(e => e.Id == equipment.Id);
+            var cacheEquipment = self.OtherCopy(equipment);
             
             cacheEquipment.BaseValues.Clear();
 
@@ -43,12 +44,12 @@ namespace Hotfix.Dto
         }
         
         /// <summary>
-        /// Same precondition as ReplaceEquipment. Sockets are copied as they are, including -1 for
-        /// empty ones, and the socket count follows the argument.
+        /// Same precondition and copy as ReplaceEquipment. Sockets are copied as they are,
+        /// including -1 for empty ones, and the socket count follows the argument.
         /// </summary>
         public static void RefreshCard(this ClientPlayerPackage self, ClientEquipment equipment)
         {
-            var cacheEquipment = self.Equipments.Find(e => e.Id == equipment.Id);
+            var cacheEquipment = self.OtherCopy(equipment);
             
             cacheEquipment.InlayCards.Clear();
 
@@ -58,6 +59,11 @@ namespace Hotfix.Dto
             }
         }
         
+        private static ClientEquipment OtherCopy(this ClientPlayerPackage self, ClientEquipment equipment)
+        {
+            var cacheEquipment = self.Equipments.Find(e => e.Id == equipment.Id);
+            return cacheEquipment != equipment ? cacheEquipment : Data.Player.Equipments.Find(e => e.Id == equipment.Id);
+        }
 
         /// <summary>
         /// Returns the first entry with this template ItemId, or null.
