@@ -109,8 +109,7 @@ namespace Tests.Jobs
             game.OpenEquip(user);
             game.ClickLastSlot();
             game.Click(Panel + "ToggleLock");
-            game.Run("wait 0.5");
-            Assert.True(TestServer.Read(() => piece.Locked));
+            game.WaitUntil(() => piece.Locked);
             game.Click(Panel + "ButtonGroup/ButtonSell");
             game.WaitFor("ContentText", "锁定的装备不能出售");
 
@@ -118,8 +117,7 @@ namespace Tests.Jobs
             game.ClickLastSlot();
             game.WaitFor(Panel + "ToggleLock", "isOn=True");
             game.Click(Panel + "ToggleLock");
-            game.Run("wait 0.5");
-            Assert.False(TestServer.Read(() => piece.Locked));
+            game.WaitUntil(() => !piece.Locked);
             game.Quit();
             Assert.Empty(game.Errors);
         }

@@ -93,6 +93,18 @@ namespace Tests
         }
 
         /// <summary>
+        /// Runs frames until the server state fulfils the check.
+        /// </summary>
+        public void WaitUntil(Func<bool> check)
+        {
+            for (var i = 0; i < 100 && !TestServer.Read(check); i++)
+            {
+                Run("wait 0.1");
+            }
+            Assert.True(TestServer.Read(check));
+        }
+
+        /// <summary>
         /// Compose asks before it overwrites four bonus lines (the server rolls 1-4); its "覆盖" is the cancel button.
         /// </summary>
         public void Overwrite()
