@@ -7,6 +7,7 @@ namespace Model
     /// Sits on an animated object; the clip's end event calls AnimationFinished, which raises
     /// onFinished.
     /// </summary>
+    [RequireComponent(typeof(Animator))]
     public class AnimationEvent : MonoBehaviour
     {
         public UnityEvent onFinished = new UnityEvent();

@@ -4,6 +4,7 @@ using System;
 using System.Collections.Concurrent;
 using System.Globalization;
 using System.IO;
+using System.Linq;
 using System.Text;
 using System.Threading;
 using UnityEngine;
@@ -108,6 +109,14 @@ namespace UnityPlayer
         private static void Click(string name, float holdSeconds, TextWriter output)
         {
             GameObject go = PlayerLoopHost.FindByPath(name);
+            // "NAME#N": the N-th (from 0, in hierarchy order) active object whose path ends with NAME, e.g. a list's row.
+            int hash = name.LastIndexOf('#');
+            if (go == null && hash > 0 && int.TryParse(name.Substring(hash + 1), out int n))
+            {
+                string suffix = name.Substring(0, hash);
+                go = PlayerLoopHost.AllObjects().Where(o => o.activeInHierarchy && ("/" + PlayerLoopHost.PathOf(o)).EndsWith("/" + suffix))
+                    .ElementAtOrDefault(n);
+            }
             if (go == null)
             {
                 output.WriteLine("click: no " + name);
