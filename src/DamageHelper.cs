@@ -119,7 +119,7 @@ namespace Hotfix
             if (UnitEx.IsCri(from, UnitEx.GetTotalLuk(to), random.Random100()))
             {
                 atkResult = AtkResult.Cri;
-                double criRate = 1.5;
+                double criRate = UnitEx.GetCriDmg(from) / 100d;
                 // A crit ignores defence: a base attack of 200 deals 300.
                 long cridmg = (long) (baseAtk * criRate);
                 if (cridmg <= 0) cridmg = 1;
@@ -179,6 +179,11 @@ namespace Hotfix
         /// </summary>
         public static long GetFinalDmg(long dmg, RoundUnit from, RoundUnit to)
         {
+            // Heals (positive values) pass unchanged.
+            if (dmg >= 0)
+            {
+                return dmg;
+            }
             if (UnitEx.HasRoundStatus(to, RoundStatusType.FinalDmgReduce))
             {
                 RoundStatusValue backedValue = UnitEx.GetRoundStatus(to, RoundStatusType.FinalDmgReduce);

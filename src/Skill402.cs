@@ -17,7 +17,7 @@ namespace Hotfix
 			}
 
 			long atk = from.GetTotalAtk();
-			atk = (long)(atk + skill.SkillLevel * skill.GetConfigSkill().Factor / 100d);
+			atk = (long)(atk + atk * (skill.SkillLevel * skill.GetConfigSkill().Factor / 100d));
 			// The multiplier is 1 without RoguePoison. Otherwise its value is used and zeroed, so
 			// one charge feeds only one strike.
 			long percent = 1; //百分比会在基础dmg上减去

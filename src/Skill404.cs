@@ -16,14 +16,14 @@ namespace Hotfix
 				return LukfleeDamage;
 			}
 
-			// Copies the target's RoguePoisonDep value into its RoguePoison, then always removes
+			// Copies the target's RoguePoisonDep value into the caster's RoguePoison, then always removes
 			// RoguePoisonDep, so each stored value is used once.
 			if(to.HasRoundStatus(RoundStatusType.RoguePoisonDep))
 			{
 				RoundStatusValue statusValue = to.GetRoundStatus(RoundStatusType.RoguePoisonDep);
-				if(to.HasRoundStatus(RoundStatusType.RoguePoison))
+				if(from.HasRoundStatus(RoundStatusType.RoguePoison))
 				{
-					RoundStatusValue poisonValue = to.GetRoundStatus(RoundStatusType.RoguePoison);
+					RoundStatusValue poisonValue = from.GetRoundStatus(RoundStatusType.RoguePoison);
 					poisonValue.Value = statusValue.Value;
 				}
 				to.RemoveRoundStatus(RoundStatusType.RoguePoisonDep);

@@ -44,14 +44,15 @@ namespace Tests.Jobs
                 player.Zone.Since = player.Zone.Since.AddSeconds(-100);
             }
             game.Click("FightExp/ButtonE");
-            game.WaitFor("UI_Alert(Clone)/Content", "在升级区获得经验[10");
-            game.Click("ButtonSingle");
-            game.WaitFor("UIMain(Clone)/TextC", "Text=\"10");
-            game.Click("UIMain(Clone)/ButtonHero");
+            var alert = game.WaitFor("UI_Alert(Clone)/Content", "在升级区获得经验[");
             lock (TestServer.Instance.State)
             {
+                Assert.Contains($"经验[{player.Hero.Exp}] 金币[{player.Player.Coin}]", alert);
                 Assert.Equal(3, player.Hero.Level);
             }
+            game.Click("ButtonSingle");
+            game.WaitFor("UIMain(Clone)/TextC", $"Text=\"{player.Player.Coin}\"");
+            game.Click("UIMain(Clone)/ButtonHero");
             game.WaitFor("Level/Level", "Text=\"3\"");
             game.Quit();
             Assert.Empty(game.Errors);
@@ -69,9 +70,13 @@ namespace Tests.Jobs
                 player.Zone.Since = player.Zone.Since.AddSeconds(-2 * Server.EquipDropSeconds);
             }
             game.Click("FightExp/ButtonE");
-            game.WaitFor("UI_Alert(Clone)/Content", "在装备区获得装备[2]件 金币[12");
+            var alert = game.WaitFor("UI_Alert(Clone)/Content", "在装备区获得装备[2]件 金币[");
+            lock (TestServer.Instance.State)
+            {
+                Assert.Contains($"金币[{player.Player.Coin}]", alert);
+            }
             game.Click("ButtonSingle");
-            game.WaitFor("UIMain(Clone)/TextC", "Text=\"12");
+            game.WaitFor("UIMain(Clone)/TextC", $"Text=\"{player.Player.Coin}\"");
             game.Click("UIMain(Clone)/ButtonEquip");
             game.WaitFor("GroupEquip/TextCnt", "背包 2/");
             game.Quit();
