@@ -10,20 +10,6 @@ namespace Tests
     public static partial class TestServer
     {
         /// <summary>
-        /// A new account (password "secret1") with a player, changed in the server state before its first login.
-        /// </summary>
-        public static (string user, PlayerState player) NewPlayer(Action<PlayerState> setUp)
-        {
-            var user = NewName("equip");
-            var player = NewAccount(user, "secret1", NewName("n").Substring(0, 8));
-            lock (Instance.State)
-            {
-                setUp(player);
-            }
-            return (user, player);
-        }
-
-        /// <summary>
         /// A new piece of that config id put into the list (a backpack or storage), and worn when asked; under the state lock.
         /// </summary>
         public static ClientEquipment Give(PlayerState p, int equipmentId, bool worn = false, List<ClientEquipment> list = null)
@@ -54,14 +40,6 @@ namespace Tests
             var item = new ClientItem { Id = Instance.State.NewId(), ItemId = itemId, Count = count };
             p.Package.Items.Add(item);
             return item;
-        }
-
-        public static T Read<T>(Func<T> read)
-        {
-            lock (Instance.State)
-            {
-                return read();
-            }
         }
     }
 

@@ -12,15 +12,8 @@ namespace Tests
         /// </summary>
         public static Game StartPlayer(out PlayerState player, Action<PlayerState> change = null)
         {
-            var user = TestServer.NewName();
-            player = TestServer.NewAccount(user, "secret1", TestServer.NewName("f"));
-            if (change != null)
-            {
-                lock (TestServer.Instance.State)
-                {
-                    change(player);
-                }
-            }
+            string user;
+            (user, player) = TestServer.NewPlayer(change);
             var game = new Game();
             game.EnterMain(user, "secret1");
             return game;

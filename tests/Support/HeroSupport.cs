@@ -39,10 +39,7 @@ namespace Tests
         /// </summary>
         public static Game EnterNewPlayer(Action<PlayerState> change = null)
         {
-            var (user, _) = TestServer.NewPlayer(change);
-            var game = new Game();
-            game.EnterMain(user, "secret1");
-            return game;
+            return StartPlayer(out _, change);
         }
 
         /// <summary>
