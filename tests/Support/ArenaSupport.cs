@@ -1,0 +1,47 @@
+using System.Linq;
+using GameServer;
+
+namespace Tests
+{
+    public static partial class TestServer
+    {
+        /// <summary>
+        /// A new account with its player (a unique nickname of 8 letters); the user name goes out in userName.
+        /// </summary>
+        public static PlayerState NewPlayer(string prefix, out string userName)
+        {
+            userName = NewName(prefix);
+            return NewAccount(userName, Password, char.ToUpperInvariant(prefix[0]) + userName.Substring(userName.Length - 7));
+        }
+
+        public const string Password = "secret1";
+
+        /// <summary>
+        /// Makes the player's hero strong enough to end an arena round at once, or weak as a new one.
+        /// </summary>
+        public static void SetStrength(PlayerState p, int value)
+        {
+            lock (Instance.State)
+            {
+                p.Hero.Str = value;
+                p.Hero.Agi = value;
+                p.Hero.Vit = value;
+                p.Hero.Dex = value;
+            }
+        }
+    }
+
+    public sealed partial class Game
+    {
+        /// <summary>
+        /// Logs the player in, then opens the arena tab: ButtonFight, ToggleArena, the own row filled.
+        /// </summary>
+        public void OpenArena(string userName, PlayerState self)
+        {
+            EnterMain(userName, TestServer.Password);
+            Click("ButtonFight");
+            Click("ToggleArena");
+            WaitFor("GroupArena/ItemSelf/Name", self.Player.Name);
+        }
+    }
+}
