@@ -20,8 +20,8 @@ namespace Tests.Jobs
         [Fact]
         public void ArenaList_ShowsOpponentsSelfAndCount_AndRefreshAsksAgain()
         {
-            var foe = TestServer.NewPlayer("foe", out _);
-            var me = TestServer.NewPlayer("me", out var user);
+            var (_, foe) = TestServer.NewPlayer();
+            var (user, me) = TestServer.NewPlayer();
             using var game = new Game();
             game.OpenArena(user, me);
             Assert.EndsWith($"Rank Text=\"排名 {foe.ArenaRank}\"", RankOfRow(game, foe.Player.Name));
@@ -44,8 +44,8 @@ namespace Tests.Jobs
         [Fact]
         public void Challenge_WinReplaysAndRefreshes_AndNoChallengeLeftShowsTip()
         {
-            var foe = TestServer.NewPlayer("foe", out _);
-            var me = TestServer.NewPlayer("me", out var user);
+            var (_, foe) = TestServer.NewPlayer();
+            var (user, me) = TestServer.NewPlayer();
             TestServer.SetStrength(me, 300);
             lock (TestServer.Instance.State)
             {
@@ -69,7 +69,7 @@ namespace Tests.Jobs
         [Fact]
         public void BuyChallenge_AlertWithPrice_SpendsDiamondsForOneMore()
         {
-            var me = TestServer.NewPlayer("me", out var user);
+            var (user, me) = TestServer.NewPlayer();
             lock (TestServer.Instance.State)
             {
                 me.Daily.Arena.Count = 0;
@@ -90,7 +90,7 @@ namespace Tests.Jobs
         [Fact]
         public void BuyChallenge_WithTooFewDiamonds_ShowsTipAndKeepsTheCount()
         {
-            var me = TestServer.NewPlayer("me", out var user);
+            var (user, me) = TestServer.NewPlayer();
             lock (TestServer.Instance.State)
             {
                 me.Daily.Arena.Count = 0;
@@ -113,8 +113,8 @@ namespace Tests.Jobs
         [Fact]
         public void Ranking_ShowsMyRankWithItsRewardAndTheOthers()
         {
-            var foe = TestServer.NewPlayer("foe", out _);
-            var me = TestServer.NewPlayer("me", out var user);
+            var (_, foe) = TestServer.NewPlayer();
+            var (user, me) = TestServer.NewPlayer();
             using var game = new Game();
             game.OpenArena(user, me);
             game.Click("GroupArena/ButtonRank");
@@ -132,7 +132,7 @@ namespace Tests.Jobs
         [Fact]
         public void Lineup_OpensFromOwnRow_AndButtonOnPutsTheCurrentClass()
         {
-            var me = TestServer.NewPlayer("me", out var user);
+            var (user, me) = TestServer.NewPlayer();
             using var game = new Game();
             game.OpenArena(user, me);
             game.Click("GroupArena/ItemSelf/Button");
@@ -156,8 +156,8 @@ namespace Tests.Jobs
         [Fact]
         public void History_ShowsTheLostFight_AndARowReplaysIt()
         {
-            var foe = TestServer.NewPlayer("foe", out _);
-            var me = TestServer.NewPlayer("me", out var user);
+            var (_, foe) = TestServer.NewPlayer();
+            var (user, me) = TestServer.NewPlayer();
             TestServer.SetStrength(foe, 300);
             using var game = new Game();
             game.OpenArena(user, me);
@@ -179,7 +179,7 @@ namespace Tests.Jobs
         [Fact]
         public void Rules_ShowTheRulesTable()
         {
-            var me = TestServer.NewPlayer("me", out var user);
+            var (user, me) = TestServer.NewPlayer();
             using var game = new Game();
             game.OpenArena(user, me);
             game.Click("GroupArena/ButtonInfo");

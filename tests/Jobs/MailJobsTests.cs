@@ -8,7 +8,7 @@ namespace Tests.Jobs
         [Fact]
         public void MailList_ShowsSystemMailsThenCommonMails()
         {
-            var me = TestServer.NewPlayer("me", out var user);
+            var (user, me) = TestServer.NewPlayer();
             using var game = new Game();
             game.EnterMain(user, TestServer.Password);
             game.Click("RewardGroup/Group/Item(Clone)");
@@ -25,7 +25,7 @@ namespace Tests.Jobs
         [Fact]
         public void MailList_WithNoUnreadMail_ShowsNoRowsAndAsksNothing()
         {
-            var me = TestServer.NewPlayer("me", out var user);
+            var (user, me) = TestServer.NewPlayer();
             lock (TestServer.Instance.State)
             {
                 me.Mails.ForEach(m => m.Received = true);
@@ -44,7 +44,7 @@ namespace Tests.Jobs
         [Fact]
         public void ReceiveMail_GrantsCoinAndPiece_RemovesTheRowAndCountsDown()
         {
-            var me = TestServer.NewPlayer("me", out var user);
+            var (user, me) = TestServer.NewPlayer();
             using var game = new Game();
             game.EnterMain(user, TestServer.Password);
             game.WaitFor("RewardGroup/Group/Item(Clone)/TextCnt", "\"2\"");

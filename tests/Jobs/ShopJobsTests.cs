@@ -7,7 +7,7 @@ namespace Tests.Jobs
         [Fact]
         public void AdBonus_PlaysTheAd_ShowsRewardAndCount_ThenTheMaxStopsIt()
         {
-            var me = TestServer.NewPlayer("me", out var user);
+            var (user, me) = TestServer.NewPlayer();
             int max;
             lock (TestServer.Instance.State)
             {
@@ -36,7 +36,7 @@ namespace Tests.Jobs
         [Fact]
         public void AdBonus_ForVip_SkipsTheAdAndStillRewards()
         {
-            var me = TestServer.NewPlayer("me", out var user);
+            var (user, me) = TestServer.NewPlayer();
             lock (TestServer.Instance.State)
             {
                 me.Player.Vip = true;
@@ -56,7 +56,7 @@ namespace Tests.Jobs
         [Fact]
         public void ToggleSetting_HidesTheShopGroup()
         {
-            var me = TestServer.NewPlayer("me", out var user);
+            var (user, me) = TestServer.NewPlayer();
             using var game = new Game();
             game.EnterMain(user, TestServer.Password);
             game.Click("ButtonSys");

@@ -5,15 +5,6 @@ namespace Tests
 {
     public static partial class TestServer
     {
-        /// <summary>
-        /// A new account with its player (a unique nickname of 8 letters); the user name goes out in userName.
-        /// </summary>
-        public static PlayerState NewPlayer(string prefix, out string userName)
-        {
-            userName = NewName(prefix);
-            return NewAccount(userName, Password, char.ToUpperInvariant(prefix[0]) + userName.Substring(userName.Length - 7));
-        }
-
         public const string Password = "secret1";
 
         /// <summary>
