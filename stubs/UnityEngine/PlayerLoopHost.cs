@@ -86,7 +86,7 @@ namespace UnityEngine
             {
                 Thread.Sleep(nextFrame - now);
             }
-            else if (now - nextFrame > TimeSpan.FromSeconds(1))
+            else
             {
                 nextFrame = now;
             }

@@ -62,8 +62,7 @@ namespace Tests
 
         /// <summary>
         /// A new account with a player on the server, logged in and in the zone through the client's Api classes,
-        /// with the client's Data filled and the main screen entered as LoginUI does (a main screen of an earlier
-        /// call goes first).
+        /// with the client's Data filled and the main screen entered as LoginUI does (once per process).
         /// </summary>
         public static PlayerState Enter()
         {
@@ -77,8 +76,11 @@ namespace Tests
             Data.Skills = info.Skills;
             Data.Daily = info.Daily;
             Data.FightData = info.FightData;
-            Hotfix.App.Scene.RemoveComponent<Main>();
-            Hotfix.App.EventSystem.Dispatch(new Hotfix.AppEvent.Main.Init());
+            // The program makes the main screen once; later players keep it (its effect pools outlive it).
+            if (Hotfix.App.Scene.GetComponent<Main>() == null)
+            {
+                Hotfix.App.EventSystem.Dispatch(new Hotfix.AppEvent.Main.Init());
+            }
             return p;
         }
 
