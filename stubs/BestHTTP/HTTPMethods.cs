@@ -5,12 +5,6 @@ namespace BestHTTP
     {
         Get,
         Head,
-        Post,
-        Put,
-        Delete,
-        Patch,
-        Merge,
-        Options,
-        Connect
+        Post
     }
 }

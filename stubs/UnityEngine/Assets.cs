@@ -42,16 +42,6 @@ namespace UnityEngine
             return systemTypeInstance.IsInstanceOfType(asset) ? asset : null;
         }
 
-        public static Object Load(string path)
-        {
-            return Load(path, typeof(Object));
-        }
-
-        public static T Load<T>(string path) where T : Object
-        {
-            return (T)Load(path, typeof(T));
-        }
-
         // A sprite atlas: the placeholder file "<assets>/<path>.txt" lists one sprite name per line.
         public static Object[] LoadAll(string path, Type systemTypeInstance)
         {
@@ -83,11 +73,6 @@ namespace UnityEngine
             return result.ToArray();
         }
 
-        public static Object[] LoadAll(string path)
-        {
-            return LoadAll(path, typeof(Object));
-        }
-
         public static T[] LoadAll<T>(string path) where T : Object
         {
             Object[] all = LoadAll(path, typeof(T));
@@ -110,24 +95,17 @@ namespace UnityEngine
 
     public enum TextureFormat
     {
-        Alpha8 = 1,
-        RGB24 = 3,
-        RGBA32 = 4,
-        ARGB32 = 5
+        RGBA32 = 4
     }
 
     public enum RenderTextureFormat
     {
-        ARGB32 = 0,
-        Depth = 1,
         Default = 7
     }
 
     public enum RenderTextureReadWrite
     {
-        Default = 0,
-        Linear = 1,
-        sRGB = 2
+        Linear = 1
     }
 
     public class Texture : Object
@@ -153,11 +131,7 @@ namespace UnityEngine
         [Flags]
         public enum EXRFlags
         {
-            None = 0,
-            OutputAsFloat = 1,
-            CompressZIP = 2,
-            CompressRLE = 4,
-            CompressPIZ = 8
+            None = 0
         }
 
         internal Color32[] pixels;
@@ -176,16 +150,6 @@ namespace UnityEngine
             w = width;
             h = height;
             pixels = new Color32[width * height];
-        }
-
-        public Color GetPixel(int x, int y)
-        {
-            return pixels[y * w + x];
-        }
-
-        public void SetPixel(int x, int y, Color color)
-        {
-            pixels[y * w + x] = color;
         }
 
         public void Apply()
@@ -358,21 +322,6 @@ namespace UnityEngine
         private Rect spriteRect;
         private Vector2 spritePivot;
 
-        public Texture2D texture
-        {
-            get { return tex; }
-        }
-
-        public Rect rect
-        {
-            get { return spriteRect; }
-        }
-
-        public Vector2 pivot
-        {
-            get { return spritePivot; }
-        }
-
         public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot)
         {
             return Create(texture, rect, pivot, 100);
@@ -393,17 +342,5 @@ namespace UnityEngine
 
     public class AssetBundle : Object
     {
-    }
-}
-
-namespace UnityEngine.SceneManagement
-{
-    // Stand-in for Unity's scene manager: the player has one scene only.
-    public static class SceneManager
-    {
-        public static int sceneCount
-        {
-            get { return 1; }
-        }
     }
 }

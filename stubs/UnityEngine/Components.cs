@@ -6,8 +6,6 @@ namespace UnityEngine
 {
     public class Camera : Behaviour
     {
-        public bool orthographic { get; set; } = true;
-
         public float orthographicSize { get; set; } = 5;
 
         public float aspect
@@ -45,22 +43,9 @@ namespace UnityEngine
         }
     }
 
-    public enum RenderMode
-    {
-        ScreenSpaceOverlay = 0,
-        ScreenSpaceCamera = 1,
-        WorldSpace = 2
-    }
-
     public sealed class Canvas : Behaviour
     {
         public int sortingOrder { get; set; }
-
-        public bool overrideSorting { get; set; }
-
-        public RenderMode renderMode { get; set; }
-
-        public Camera worldCamera { get; set; }
     }
 
     public sealed class CanvasGroup : Behaviour
@@ -68,21 +53,14 @@ namespace UnityEngine
         public float alpha { get; set; } = 1;
 
         public bool interactable { get; set; } = true;
-
-        public bool blocksRaycasts { get; set; } = true;
     }
 
     public class Renderer : Component
     {
-        public bool enabled { get; set; } = true;
-
-        public int sortingOrder { get; set; }
     }
 
     public sealed class SpriteRenderer : Renderer
     {
-        public Sprite sprite { get; set; }
-
         public Color color { get; set; } = Color.white;
     }
 
@@ -109,16 +87,6 @@ namespace UnityEngine
             get { return normalized; }
         }
 
-        public float length
-        {
-            get { return clipLength; }
-        }
-
-        public bool loop
-        {
-            get { return false; }
-        }
-
         public bool IsName(string name)
         {
             return Animator.StringToHash(name) == nameHash || Animator.StringToHash("Base Layer." + name) == nameHash;
@@ -138,8 +106,6 @@ namespace UnityEngine
         private float stateStart;
         private bool playing;
 
-        public float speed { get; set; } = 1;
-
         public static int StringToHash(string name)
         {
             return (int)ImageConversion.Crc32(Encoding.UTF8.GetBytes(name));
@@ -158,16 +124,6 @@ namespace UnityEngine
         public void SetTrigger(int id)
         {
             Play(id);
-        }
-
-        public void SetTrigger(string name)
-        {
-            Play(StringToHash(name));
-        }
-
-        public void Play(string stateName)
-        {
-            Play(StringToHash(stateName));
         }
 
         public void Play(int stateNameHash)

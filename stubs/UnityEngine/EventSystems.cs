@@ -37,17 +37,6 @@ namespace UnityEngine.EventSystems
 
     public abstract class AbstractEventData
     {
-        protected bool m_Used;
-
-        public virtual bool used
-        {
-            get { return m_Used; }
-        }
-
-        public virtual void Use()
-        {
-            m_Used = true;
-        }
     }
 
     public class BaseEventData : AbstractEventData
@@ -61,9 +50,7 @@ namespace UnityEngine.EventSystems
     {
         public enum InputButton
         {
-            Left = 0,
-            Right = 1,
-            Middle = 2
+            Left = 0
         }
 
         public PointerEventData(EventSystem eventSystem) : base(eventSystem)
@@ -72,12 +59,6 @@ namespace UnityEngine.EventSystems
 
         public InputButton button { get; set; }
 
-        public int pointerId { get; set; }
-
-        public Vector2 position { get; set; }
-
-        public Vector2 pressPosition { get; set; }
-
         public bool eligibleForClick { get; set; }
 
         public int clickCount { get; set; }
@@ -85,8 +66,6 @@ namespace UnityEngine.EventSystems
         public float clickTime { get; set; }
 
         public GameObject pointerPress { get; set; }
-
-        public GameObject pointerEnter { get; set; }
     }
 
     public abstract class UIBehaviour : MonoBehaviour

@@ -49,11 +49,6 @@ namespace UnityEngine
             get { return (Transform)components[0]; }
         }
 
-        public GameObject gameObject
-        {
-            get { return this; }
-        }
-
         public string tag
         {
             get { return tagValue; }
@@ -224,47 +219,6 @@ namespace UnityEngine
                 return (T)(object)AddComponent(typeof(T));
             }
             return default(T);
-        }
-
-        public T[] GetComponentsInChildren<T>()
-        {
-            return GetComponentsInChildren<T>(false);
-        }
-
-        public T[] GetComponentsInChildren<T>(bool includeInactive)
-        {
-            List<T> list = new List<T>();
-            foreach (GameObject go in Scene.Subtree(this))
-            {
-                if (includeInactive || go.activeInHierarchy)
-                {
-                    list.AddRange(go.GetComponents<T>());
-                }
-            }
-            return list.ToArray();
-        }
-
-        public T GetComponentInParent<T>()
-        {
-            for (Transform t = transform; t != null; t = t.parentTransform)
-            {
-                Component c = t.gameObject.FindComponent(typeof(T));
-                if (c != null)
-                {
-                    return (T)(object)c;
-                }
-            }
-            return default(T);
-        }
-
-        public void SendMessage(string methodName)
-        {
-            SendMessage(methodName, null, SendMessageOptions.RequireReceiver);
-        }
-
-        public void SendMessage(string methodName, object value)
-        {
-            SendMessage(methodName, value, SendMessageOptions.RequireReceiver);
         }
 
         public void SendMessage(string methodName, SendMessageOptions options)

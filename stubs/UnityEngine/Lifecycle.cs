@@ -24,11 +24,6 @@ namespace UnityEngine
             roots.Remove(go);
         }
 
-        internal static int RootIndex(GameObject go)
-        {
-            return roots.IndexOf(go);
-        }
-
         internal static void SetRootIndex(GameObject go, int index)
         {
             if (roots.Remove(go))
@@ -127,16 +122,6 @@ namespace UnityEngine
                 return;
             }
             Run(b, m, null);
-        }
-
-        internal static void Call(Behaviour b, string name, object arg)
-        {
-            MethodInfo m = Find(b.GetType(), name, 1);
-            if (m == null)
-            {
-                return;
-            }
-            Run(b, m, new[] { arg });
         }
 
         internal static bool CallMessage(Behaviour b, string name, object value)

@@ -25,25 +25,9 @@ namespace UnityEngine
             get { return new Vector2(1, 1); }
         }
 
-        public float magnitude
-        {
-            get { return (float)Math.Sqrt(x * x + y * y); }
-        }
-
         public static Vector2 Scale(Vector2 a, Vector2 b)
         {
             return new Vector2(a.x * b.x, a.y * b.y);
-        }
-
-        public static float Distance(Vector2 a, Vector2 b)
-        {
-            return (a - b).magnitude;
-        }
-
-        public static Vector2 Lerp(Vector2 a, Vector2 b, float t)
-        {
-            t = Mathf.Clamp01(t);
-            return new Vector2(a.x + (b.x - a.x) * t, a.y + (b.y - a.y) * t);
         }
 
         public static Vector2 operator +(Vector2 a, Vector2 b)
@@ -56,24 +40,9 @@ namespace UnityEngine
             return new Vector2(a.x - b.x, a.y - b.y);
         }
 
-        public static Vector2 operator -(Vector2 a)
-        {
-            return new Vector2(-a.x, -a.y);
-        }
-
         public static Vector2 operator *(Vector2 a, float d)
         {
             return new Vector2(a.x * d, a.y * d);
-        }
-
-        public static Vector2 operator *(float d, Vector2 a)
-        {
-            return new Vector2(a.x * d, a.y * d);
-        }
-
-        public static Vector2 operator /(Vector2 a, float d)
-        {
-            return new Vector2(a.x / d, a.y / d);
         }
 
         public static bool operator ==(Vector2 a, Vector2 b)
@@ -149,25 +118,9 @@ namespace UnityEngine
             get { return new Vector3(1, 1, 1); }
         }
 
-        public float magnitude
-        {
-            get { return (float)Math.Sqrt(x * x + y * y + z * z); }
-        }
-
         public static Vector3 Scale(Vector3 a, Vector3 b)
         {
             return new Vector3(a.x * b.x, a.y * b.y, a.z * b.z);
-        }
-
-        public static float Distance(Vector3 a, Vector3 b)
-        {
-            return (a - b).magnitude;
-        }
-
-        public static Vector3 Lerp(Vector3 a, Vector3 b, float t)
-        {
-            t = Mathf.Clamp01(t);
-            return new Vector3(a.x + (b.x - a.x) * t, a.y + (b.y - a.y) * t, a.z + (b.z - a.z) * t);
         }
 
         public static Vector3 operator +(Vector3 a, Vector3 b)
@@ -178,26 +131,6 @@ namespace UnityEngine
         public static Vector3 operator -(Vector3 a, Vector3 b)
         {
             return new Vector3(a.x - b.x, a.y - b.y, a.z - b.z);
-        }
-
-        public static Vector3 operator -(Vector3 a)
-        {
-            return new Vector3(-a.x, -a.y, -a.z);
-        }
-
-        public static Vector3 operator *(Vector3 a, float d)
-        {
-            return new Vector3(a.x * d, a.y * d, a.z * d);
-        }
-
-        public static Vector3 operator *(float d, Vector3 a)
-        {
-            return new Vector3(a.x * d, a.y * d, a.z * d);
-        }
-
-        public static Vector3 operator /(Vector3 a, float d)
-        {
-            return new Vector3(a.x / d, a.y / d, a.z / d);
         }
 
         public static bool operator ==(Vector3 a, Vector3 b)
@@ -297,16 +230,6 @@ namespace UnityEngine
                 d -= 360;
             }
             return d;
-        }
-
-        public static bool operator ==(Quaternion a, Quaternion b)
-        {
-            return a.x * b.x + a.y * b.y + a.z * b.z + a.w * b.w > 0.999999f;
-        }
-
-        public static bool operator !=(Quaternion a, Quaternion b)
-        {
-            return !(a == b);
         }
 
         public bool Equals(Quaternion other)
@@ -413,11 +336,6 @@ namespace UnityEngine
             }
         }
 
-        public Vector2 center
-        {
-            get { return new Vector2(xMinValue + widthValue / 2, yMinValue + heightValue / 2); }
-        }
-
         public Vector2 min
         {
             get { return new Vector2(xMin, yMin); }
@@ -491,35 +409,9 @@ namespace UnityEngine
             get { return new Color(1, 1, 1, 1); }
         }
 
-        public static Color clear
-        {
-            get { return new Color(0, 0, 0, 0); }
-        }
-
         public static Color red
         {
             get { return new Color(1, 0, 0, 1); }
-        }
-
-        public static Color green
-        {
-            get { return new Color(0, 1, 0, 1); }
-        }
-
-        public static Color yellow
-        {
-            get { return new Color(1, 0.921568632f, 0.0156862754f, 1); }
-        }
-
-        public static Color gray
-        {
-            get { return new Color(0.5f, 0.5f, 0.5f, 1); }
-        }
-
-        public static Color Lerp(Color a, Color b, float t)
-        {
-            t = Mathf.Clamp01(t);
-            return new Color(a.r + (b.r - a.r) * t, a.g + (b.g - a.g) * t, a.b + (b.b - a.b) * t, a.a + (b.a - a.a) * t);
         }
 
         public static bool operator ==(Color x, Color y)
@@ -571,12 +463,6 @@ namespace UnityEngine
             this.g = g;
             this.b = b;
             this.a = a;
-        }
-
-        public static implicit operator Color32(Color c)
-        {
-            return new Color32((byte)Mathf.Round(Mathf.Clamp01(c.r) * 255), (byte)Mathf.Round(Mathf.Clamp01(c.g) * 255),
-                (byte)Mathf.Round(Mathf.Clamp01(c.b) * 255), (byte)Mathf.Round(Mathf.Clamp01(c.a) * 255));
         }
 
         public override string ToString()
@@ -640,7 +526,6 @@ namespace UnityEngine
 
     public struct Mathf
     {
-        public const float PI = (float)Math.PI;
         public const float Deg2Rad = (float)(Math.PI / 180);
         public const float Rad2Deg = (float)(180 / Math.PI);
 
@@ -649,27 +534,12 @@ namespace UnityEngine
             return Math.Abs(f);
         }
 
-        public static int Abs(int value)
-        {
-            return Math.Abs(value);
-        }
-
         public static float Min(float a, float b)
         {
             return a < b ? a : b;
         }
 
-        public static int Min(int a, int b)
-        {
-            return a < b ? a : b;
-        }
-
         public static float Max(float a, float b)
-        {
-            return a > b ? a : b;
-        }
-
-        public static int Max(int a, int b)
         {
             return a > b ? a : b;
         }
@@ -689,59 +559,9 @@ namespace UnityEngine
             return Clamp(value, 0, 1);
         }
 
-        public static float Lerp(float a, float b, float t)
-        {
-            return a + (b - a) * Clamp01(t);
-        }
-
         public static float Round(float f)
         {
             return (float)Math.Round(f, MidpointRounding.ToEven);
-        }
-
-        public static int RoundToInt(float f)
-        {
-            return (int)Math.Round(f, MidpointRounding.ToEven);
-        }
-
-        public static int FloorToInt(float f)
-        {
-            return (int)Math.Floor(f);
-        }
-
-        public static int CeilToInt(float f)
-        {
-            return (int)Math.Ceiling(f);
-        }
-
-        public static float Floor(float f)
-        {
-            return (float)Math.Floor(f);
-        }
-
-        public static float Ceil(float f)
-        {
-            return (float)Math.Ceiling(f);
-        }
-
-        public static float Sqrt(float f)
-        {
-            return (float)Math.Sqrt(f);
-        }
-
-        public static float Pow(float f, float p)
-        {
-            return (float)Math.Pow(f, p);
-        }
-
-        public static float Sin(float f)
-        {
-            return (float)Math.Sin(f);
-        }
-
-        public static float Cos(float f)
-        {
-            return (float)Math.Cos(f);
         }
     }
 
@@ -753,21 +573,6 @@ namespace UnityEngine
         {
             // Unity returns min when max <= min.
             return maxExclusive <= minInclusive ? minInclusive : generator.Next(minInclusive, maxExclusive);
-        }
-
-        public static float Range(float minInclusive, float maxInclusive)
-        {
-            return minInclusive + (float)generator.NextDouble() * (maxInclusive - minInclusive);
-        }
-
-        public static float value
-        {
-            get { return (float)generator.NextDouble(); }
-        }
-
-        public static void InitState(int seed)
-        {
-            generator = new System.Random(seed);
         }
     }
 }

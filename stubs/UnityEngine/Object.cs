@@ -4,20 +4,6 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-    [Flags]
-    public enum HideFlags
-    {
-        None = 0,
-        HideInHierarchy = 1,
-        HideInInspector = 2,
-        DontSaveInEditor = 4,
-        NotEditable = 8,
-        DontSaveInBuild = 16,
-        DontUnloadUnusedAsset = 32,
-        DontSave = 52,
-        HideAndDontSave = 61
-    }
-
     public enum SendMessageOptions
     {
         RequireReceiver = 0,
@@ -40,19 +26,6 @@ namespace UnityEngine
         {
             m_Type0 = requiredComponent;
         }
-
-        public RequireComponent(Type requiredComponent, Type requiredComponent2)
-        {
-            m_Type0 = requiredComponent;
-            m_Type1 = requiredComponent2;
-        }
-
-        public RequireComponent(Type requiredComponent, Type requiredComponent2, Type requiredComponent3)
-        {
-            m_Type0 = requiredComponent;
-            m_Type1 = requiredComponent2;
-            m_Type2 = requiredComponent3;
-        }
     }
 
     public class Object
@@ -61,8 +34,6 @@ namespace UnityEngine
         private readonly int instanceId = ++nextInstanceId;
         private string objectName = "";
         internal bool destroyed;
-
-        public HideFlags hideFlags { get; set; }
 
         public string name
         {
@@ -83,11 +54,6 @@ namespace UnityEngine
         internal int Serial
         {
             get { return instanceId; }
-        }
-
-        public int GetInstanceID()
-        {
-            return instanceId;
         }
 
         public override string ToString()
@@ -154,11 +120,6 @@ namespace UnityEngine
             return Instantiator.Clone(original, null, false);
         }
 
-        public static Object Instantiate(Object original, Transform parent)
-        {
-            return Instantiator.Clone(original, parent, false);
-        }
-
         public static Object Instantiate(Object original, Transform parent, bool instantiateInWorldSpace)
         {
             return Instantiator.Clone(original, parent, instantiateInWorldSpace);
@@ -171,39 +132,12 @@ namespace UnityEngine
             return copy;
         }
 
-        public static Object Instantiate(Object original, Vector3 position, Quaternion rotation, Transform parent)
-        {
-            Object copy = Instantiator.Clone(original, parent, true);
-            Instantiator.Place(copy, position, rotation);
-            return copy;
-        }
-
         public static T Instantiate<T>(T original) where T : Object
         {
             return (T)Instantiator.Clone(original, null, false);
         }
 
-        public static T Instantiate<T>(T original, Transform parent) where T : Object
-        {
-            return (T)Instantiator.Clone(original, parent, false);
-        }
-
-        public static T Instantiate<T>(T original, Transform parent, bool worldPositionStays) where T : Object
-        {
-            return (T)Instantiator.Clone(original, parent, worldPositionStays);
-        }
-
-        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object
-        {
-            return (T)Instantiate((Object)original, position, rotation);
-        }
-
         public static void Destroy(Object obj)
-        {
-            Lifecycle.DestroyLater(obj);
-        }
-
-        public static void Destroy(Object obj, float t)
         {
             Lifecycle.DestroyLater(obj);
         }
@@ -222,25 +156,6 @@ namespace UnityEngine
         {
             // One scene only: nothing is ever unloaded.
         }
-
-        public static T FindObjectOfType<T>() where T : Object
-        {
-            foreach (GameObject go in Scene.AllInHierarchyOrder())
-            {
-                if (!go.activeInHierarchy)
-                {
-                    continue;
-                }
-                foreach (Component c in go.components)
-                {
-                    if (c is T t && (!(c is Behaviour b) || b.enabled))
-                    {
-                        return t;
-                    }
-                }
-            }
-            return null;
-        }
     }
 
     public class Component : Object
@@ -257,12 +172,6 @@ namespace UnityEngine
             get { return owner.transform; }
         }
 
-        public string tag
-        {
-            get { return owner.tag; }
-            set { owner.tag = value; }
-        }
-
         internal override string GetObjectName()
         {
             return owner != null ? owner.name : "";
@@ -276,74 +185,14 @@ namespace UnityEngine
             }
         }
 
-        public bool CompareTag(string tag)
-        {
-            return owner.CompareTag(tag);
-        }
-
         public T GetComponent<T>()
         {
             return owner.GetComponent<T>();
         }
 
-        public Component GetComponent(Type type)
-        {
-            return owner.GetComponent(type);
-        }
-
-        public bool TryGetComponent<T>(out T component)
-        {
-            return owner.TryGetComponent(out component);
-        }
-
-        public T[] GetComponents<T>()
-        {
-            return owner.GetComponents<T>();
-        }
-
         public T GetComponentInChildren<T>()
         {
             return owner.GetComponentInChildren<T>();
-        }
-
-        public T GetComponentInChildren<T>(bool includeInactive)
-        {
-            return owner.GetComponentInChildren<T>(includeInactive);
-        }
-
-        public T[] GetComponentsInChildren<T>()
-        {
-            return owner.GetComponentsInChildren<T>();
-        }
-
-        public T[] GetComponentsInChildren<T>(bool includeInactive)
-        {
-            return owner.GetComponentsInChildren<T>(includeInactive);
-        }
-
-        public T GetComponentInParent<T>()
-        {
-            return owner.GetComponentInParent<T>();
-        }
-
-        public void SendMessage(string methodName)
-        {
-            owner.SendMessage(methodName);
-        }
-
-        public void SendMessage(string methodName, object value)
-        {
-            owner.SendMessage(methodName, value);
-        }
-
-        public void SendMessage(string methodName, SendMessageOptions options)
-        {
-            owner.SendMessage(methodName, options);
-        }
-
-        public void SendMessage(string methodName, object value, SendMessageOptions options)
-        {
-            owner.SendMessage(methodName, value, options);
         }
     }
 
@@ -377,9 +226,5 @@ namespace UnityEngine
 
     public class MonoBehaviour : Behaviour
     {
-        public static void print(object message)
-        {
-            Debug.Log(message);
-        }
     }
 }

@@ -36,11 +36,6 @@ namespace UnityEngine
             get { return quitRequested; }
         }
 
-        internal static void RequestQuit()
-        {
-            quitRequested = true;
-        }
-
         // One frame: Start for behaviours not started yet, Update, LateUpdate, then the deferred Destroy calls.
         public static void RunFrame()
         {

@@ -3,7 +3,6 @@
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
-using System.Globalization;
 using System.IO;
 using System.Text.Json;
 
@@ -21,29 +20,9 @@ namespace UnityEngine
             Write("", message);
         }
 
-        public static void Log(object message, Object context)
-        {
-            Write("", message);
-        }
-
-        public static void LogFormat(string format, params object[] args)
-        {
-            Write("", string.Format(format, args));
-        }
-
         public static void LogWarning(object message)
         {
             Write("Warning: ", message);
-        }
-
-        public static void LogWarning(object message, Object context)
-        {
-            Write("Warning: ", message);
-        }
-
-        public static void LogWarningFormat(string format, params object[] args)
-        {
-            Write("Warning: ", string.Format(format, args));
         }
 
         public static void LogError(object message)
@@ -51,22 +30,7 @@ namespace UnityEngine
             Write("Error: ", message);
         }
 
-        public static void LogError(object message, Object context)
-        {
-            Write("Error: ", message);
-        }
-
-        public static void LogErrorFormat(string format, params object[] args)
-        {
-            Write("Error: ", string.Format(format, args));
-        }
-
         public static void LogException(Exception exception)
-        {
-            Write("Exception: ", exception);
-        }
-
-        public static void LogException(Exception exception, Object context)
         {
             Write("Exception: ", exception);
         }
@@ -84,11 +48,6 @@ namespace UnityEngine
             get { return frameDelta * timeScale; }
         }
 
-        public static float unscaledDeltaTime
-        {
-            get { return frameDelta; }
-        }
-
         public static float time
         {
             get { return frameTime; }
@@ -104,24 +63,7 @@ namespace UnityEngine
             get { return (float)clock.Elapsed.TotalSeconds; }
         }
 
-        public static int frameCount
-        {
-            get { return frames; }
-        }
-
         public static float timeScale { get; set; } = 1;
-    }
-
-    public enum RuntimePlatform
-    {
-        OSXEditor = 0,
-        OSXPlayer = 1,
-        WindowsPlayer = 2,
-        WindowsEditor = 7,
-        IPhonePlayer = 8,
-        Android = 11,
-        LinuxPlayer = 13,
-        LinuxEditor = 16
     }
 
     public static class Application
@@ -134,11 +76,6 @@ namespace UnityEngine
             get { return editor; }
         }
 
-        public static bool isPlaying
-        {
-            get { return true; }
-        }
-
         public static string persistentDataPath
         {
             get { return persistentPath; }
@@ -148,30 +85,6 @@ namespace UnityEngine
         public static string dataPath
         {
             get { return Path.Combine(AppContext.BaseDirectory, PlayerLoopHost.AssetsFolder); }
-        }
-
-        public static string streamingAssetsPath
-        {
-            get { return Path.Combine(dataPath, "StreamingAssets"); }
-        }
-
-        public static RuntimePlatform platform
-        {
-            get { return editor ? RuntimePlatform.LinuxEditor : RuntimePlatform.LinuxPlayer; }
-        }
-
-        public static string version
-        {
-            get { return "1.0"; }
-        }
-
-        public static int targetFrameRate { get; set; } = -1;
-
-        public static bool runInBackground { get; set; }
-
-        public static void Quit()
-        {
-            PlayerLoopHost.RequestQuit();
         }
     }
 
@@ -225,38 +138,6 @@ namespace UnityEngine
             return Get(key, 's') ?? defaultValue;
         }
 
-        public static void SetInt(string key, int value)
-        {
-            Put(key, "i:" + value.ToString(CultureInfo.InvariantCulture));
-        }
-
-        public static int GetInt(string key)
-        {
-            return GetInt(key, 0);
-        }
-
-        public static int GetInt(string key, int defaultValue)
-        {
-            string v = Get(key, 'i');
-            return v == null ? defaultValue : int.Parse(v, CultureInfo.InvariantCulture);
-        }
-
-        public static void SetFloat(string key, float value)
-        {
-            Put(key, "f:" + value.ToString("R", CultureInfo.InvariantCulture));
-        }
-
-        public static float GetFloat(string key)
-        {
-            return GetFloat(key, 0);
-        }
-
-        public static float GetFloat(string key, float defaultValue)
-        {
-            string v = Get(key, 'f');
-            return v == null ? defaultValue : float.Parse(v, CultureInfo.InvariantCulture);
-        }
-
         public static bool HasKey(string key)
         {
             return Values.ContainsKey(key);
@@ -268,12 +149,6 @@ namespace UnityEngine
             {
                 Save();
             }
-        }
-
-        public static void DeleteAll()
-        {
-            Values.Clear();
-            Save();
         }
 
         public static void Save()
@@ -293,11 +168,6 @@ namespace UnityEngine
         public static int height
         {
             get { return 1920; }
-        }
-
-        public static float dpi
-        {
-            get { return 320; }
         }
 
         public static Rect safeArea

@@ -18,19 +18,6 @@ namespace UnityEngine
             set { SetParent(value); }
         }
 
-        public Transform root
-        {
-            get
-            {
-                Transform t = this;
-                while (t.parentTransform != null)
-                {
-                    t = t.parentTransform;
-                }
-                return t;
-            }
-        }
-
         public int childCount
         {
             get { return children.Count; }
@@ -62,12 +49,6 @@ namespace UnityEngine
         {
             get { return localEuler; }
             set { localEuler = value; }
-        }
-
-        public Quaternion localRotation
-        {
-            get { return Quaternion.Euler(localEuler); }
-            set { localEuler = value.eulerAngles; }
         }
 
         public Vector3 eulerAngles
@@ -148,11 +129,6 @@ namespace UnityEngine
             Lifecycle.RefreshTree(gameObject);
         }
 
-        public int GetSiblingIndex()
-        {
-            return parentTransform == null ? Scene.RootIndex(gameObject) : parentTransform.children.IndexOf(this);
-        }
-
         public void SetSiblingIndex(int index)
         {
             List<Transform> list = parentTransform == null ? null : parentTransform.children;
@@ -163,16 +139,6 @@ namespace UnityEngine
             }
             list.Remove(this);
             list.Insert(Mathf.Clamp(index, 0, list.Count), this);
-        }
-
-        public void SetAsFirstSibling()
-        {
-            SetSiblingIndex(0);
-        }
-
-        public void SetAsLastSibling()
-        {
-            SetSiblingIndex(int.MaxValue);
         }
 
         public bool IsChildOf(Transform parent)
@@ -280,12 +246,6 @@ namespace UnityEngine
         {
             get { return localPosition; }
             set { localPosition = new Vector3(value.x, value.y, localPosition.z); }
-        }
-
-        public Vector3 anchoredPosition3D
-        {
-            get { return localPosition; }
-            set { localPosition = value; }
         }
 
         public Vector2 anchorMin

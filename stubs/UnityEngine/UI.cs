@@ -16,8 +16,6 @@ namespace UnityEngine.UI
             get { return m_Color; }
             set { m_Color = value; }
         }
-
-        public bool raycastTarget { get; set; } = true;
     }
 
     public abstract class MaskableGraphic : Graphic
@@ -34,8 +32,6 @@ namespace UnityEngine.UI
             get { return m_Text; }
             set { m_Text = value ?? ""; }
         }
-
-        public int fontSize { get; set; } = 14;
     }
 
     public class Image : MaskableGraphic
@@ -43,19 +39,10 @@ namespace UnityEngine.UI
         [SerializeField]
         private Sprite m_Sprite;
 
-        [SerializeField]
-        private float m_FillAmount = 1;
-
         public Sprite sprite
         {
             get { return m_Sprite; }
             set { m_Sprite = value; }
-        }
-
-        public float fillAmount
-        {
-            get { return m_FillAmount; }
-            set { m_FillAmount = Mathf.Clamp01(value); }
         }
     }
 
@@ -262,29 +249,6 @@ namespace UnityEngine.UI
         {
             return Toggles().Exists(t => t.isOn);
         }
-
-        public IEnumerable<Toggle> ActiveToggles()
-        {
-            return Toggles().FindAll(t => t.isOn);
-        }
-
-        public void SetAllTogglesOff(bool sendCallback = true)
-        {
-            bool old = m_AllowSwitchOff;
-            m_AllowSwitchOff = true;
-            foreach (Toggle t in Toggles())
-            {
-                if (sendCallback)
-                {
-                    t.isOn = false;
-                }
-                else
-                {
-                    t.SetIsOnWithoutNotify(false);
-                }
-            }
-            m_AllowSwitchOff = old;
-        }
     }
 
     public class InputField : Selectable
@@ -307,12 +271,6 @@ namespace UnityEngine.UI
 
         public int characterLimit { get; set; }
 
-        public OnChangeEvent onValueChanged
-        {
-            get { return m_OnValueChanged; }
-            set { m_OnValueChanged = value; }
-        }
-
         public SubmitEvent onEndEdit
         {
             get { return m_OnEndEdit; }
@@ -323,11 +281,6 @@ namespace UnityEngine.UI
         {
             get { return m_Text; }
             set { SetText(value, true); }
-        }
-
-        public void SetTextWithoutNotify(string input)
-        {
-            SetText(input, false);
         }
 
         private void SetText(string value, bool sendCallback)
@@ -370,57 +323,10 @@ namespace UnityEngine.UI
 
         private SliderEvent m_OnValueChanged = new SliderEvent();
 
-        public SliderEvent onValueChanged
-        {
-            get { return m_OnValueChanged; }
-            set { m_OnValueChanged = value; }
-        }
-
-        public float minValue
-        {
-            get { return m_MinValue; }
-            set
-            {
-                m_MinValue = value;
-                Set(m_Value, true);
-            }
-        }
-
-        public float maxValue
-        {
-            get { return m_MaxValue; }
-            set
-            {
-                m_MaxValue = value;
-                Set(m_Value, true);
-            }
-        }
-
-        public bool wholeNumbers
-        {
-            get { return m_WholeNumbers; }
-            set
-            {
-                m_WholeNumbers = value;
-                Set(m_Value, true);
-            }
-        }
-
         public virtual float value
         {
             get { return m_Value; }
             set { Set(value, true); }
-        }
-
-        public float normalizedValue
-        {
-            get { return m_MaxValue == m_MinValue ? 0 : (m_Value - m_MinValue) / (m_MaxValue - m_MinValue); }
-            set { this.value = m_MinValue + (m_MaxValue - m_MinValue) * Mathf.Clamp01(value); }
-        }
-
-        public void SetValueWithoutNotify(float input)
-        {
-            Set(input, false);
         }
 
         private void Set(float input, bool sendCallback)
@@ -445,30 +351,12 @@ namespace UnityEngine.UI
     public class ScrollRect : UIBehaviour
     {
         [SerializeField]
-        private RectTransform m_Content;
-
-        [SerializeField]
         private float m_Vertical = 1;
-
-        [SerializeField]
-        private float m_Horizontal;
-
-        public RectTransform content
-        {
-            get { return m_Content; }
-            set { m_Content = value; }
-        }
 
         public float verticalNormalizedPosition
         {
             get { return m_Vertical; }
             set { m_Vertical = Mathf.Clamp01(value); }
-        }
-
-        public float horizontalNormalizedPosition
-        {
-            get { return m_Horizontal; }
-            set { m_Horizontal = Mathf.Clamp01(value); }
         }
     }
 }
