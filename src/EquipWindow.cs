@@ -155,16 +155,18 @@ namespace Hotfix
 
 		private async XVoid LockAsync(bool fromPkg, bool v)
 		{
-			// The server receives the lock state as "1" or "0".
-			bool res = await ApiItem.LockEquip(data.Id, v ? "1" : "0");
+			// The server receives the lock state as "1" or "0". The piece is kept here, since
+			// closing the panel while the request is pending clears data.
+			ClientEquipment piece = data;
+			bool res = await ApiItem.LockEquip(piece.Id, v ? "1" : "0");
 			if (res)
 			{
-				data.Locked = v;
+				piece.Locked = v;
 				// Once the server accepts, the flag is copied to the entry with the same Id in the
 				// other list. If no entry matches, only this panel's data changes.
 				if (fromPkg)
 				{
-					ClientEquipment pe = Data.Player.Equipments.Find(e => e.Id == data.Id);
+					ClientEquipment pe = Data.Player.Equipments.Find(e => e.Id == piece.Id);
 					if (pe != null)
 					{
 						pe.Locked = v;
@@ -172,18 +174,19 @@ namespace Hotfix
 				}
 				else
 				{
-					ClientEquipment pkge = Data.Package.Equipments.Find(e => e.Id == data.Id);
+					ClientEquipment pkge = Data.Package.Equipments.Find(e => e.Id == piece.Id);
 					if (pkge != null)
 					{
 						pkge.Locked = v;
 					}
 				}
 			}
-			else
+			else if (gameObject)
 			{
-				// If the server refuses, the toggle is set back to its previous state.
+				// If the server refuses, the toggle of a panel still open is set back to its previous
+				// state without firing its listener, which would send the request again.
 				Toggle tgLock = UIHelper.GetRefComponent<Toggle>(gameObject, "ToggleLock");
-				tgLock.isOn = !v;
+				tgLock.SetIsOnWithoutNotify(!v);
 			}
 		}
 
@@ -371,6 +374,7 @@ namespace Hotfix
 			{
 				Data.Package.Equipments.Remove(data);
 				Data.Storage.Equipments.Add(data);
+				App.EventSystem.Dispatch(new UpdateStorage());
 				App.EventSystem.Dispatch(new UpdatePackage());
 				RemoveActiveWindows();
 				CloseAll();

@@ -34,8 +34,8 @@ namespace Hotfix
         }
 
         /// <summary>
-        /// Rolls and queues an attack outside the timer and leaves delta untouched. UnitEndAtk runs
-        /// here when the hit is rolled, before any damage lands.
+        /// Rolls and queues an attack outside the timer and leaves delta untouched. As for a timed
+        /// attack, UnitEndAtk runs once, when the hit is rolled, before any damage lands.
         /// </summary>
         public void ForceAtk(Dto.RoundUnit toAtkUnit)
         {
@@ -153,6 +153,8 @@ namespace Hotfix
                     }
                 }
 
+                Processor.StatusHandler.UnitEndAtk(Unit, atk);
+
                 pendingAtk.Enqueue(atk);
             }
 
@@ -226,8 +228,6 @@ namespace Hotfix
                         {
                             interval = 200;
                         }
-
-                        Processor.StatusHandler.UnitEndAtk(Unit, atk);
 
                         CheckDead(injUnit);
                     }

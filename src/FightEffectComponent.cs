@@ -123,7 +123,7 @@ namespace Hotfix
         {
             App.Res.UnloadRes("UI/Effects/" + skillKey + "/" + skillKey + ".prefab");
             skillEffectKeys.Remove(skillKey);
-            effectKeys.Remove(skillKey);
+            effectKeys.Remove("UI/Effects/" + skillKey + "/" + skillKey + ".prefab");
         }
         #endregion
 

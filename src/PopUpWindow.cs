@@ -70,7 +70,10 @@ namespace Hotfix
                 return;
             }
 
-            ((System.Collections.Generic.Dictionary<System.Type, System.Collections.Generic.List<PopUpWindow>>)popUpWindows).Remove(GetType());
+            if (popUpWindows.TryGetValue(GetType(), out var windows))
+            {
+                windows.Remove(this);
+            }
             if (gameObject)
             {
                 ClickTriggerListener.Remove(mask.gameObject);

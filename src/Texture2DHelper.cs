@@ -70,6 +70,7 @@ namespace Hotfix
                 return texture2D;
             }
 
+            UnityEngine.Object.Destroy(texture2D);
             // Throws instead of returning null, so callers never receive a blank texture.
             throw new Exception("读取流失败: LoadTexture");
         }
@@ -95,6 +96,7 @@ namespace Hotfix
                 return CreateSprite(texture2D);
             }
 
+            UnityEngine.Object.Destroy(texture2D);
             throw new Exception("读取流失败: CreateSprite");
         }
 

@@ -502,12 +502,13 @@ namespace Hotfix
 			}
 		}
 		/// <summary>
-		/// Redraws from the cached Data.Storage every time the tab opens.
+		/// Redraws from the cached Data.Storage every time the tab opens, once the fetch started in
+		/// Awake has brought it; that fetch redraws when it ends.
 		/// </summary>
 		public override void SetActive(bool value)
 		{
 			base.SetActive(value);
-			if (value)
+			if (value && Data.Storage != null)
 			{
 				RefreshStorage();
 			}
@@ -515,6 +516,10 @@ namespace Hotfix
 		private async XVoid GetStorageInfoAsync()
 		{
 			Data.Storage = await ApiItem.GetStorageInfo();
+			if (Data.Storage != null)
+			{
+				RefreshStorage();
+			}
 		}
 		public void RefreshStorage()
 		{

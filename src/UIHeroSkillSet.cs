@@ -149,7 +149,7 @@ namespace Hotfix
             int newSkillId;
             if(indexOfSkill == -1)
             {
-                newSkillId = skillIdList[skillIdList.Count - 1];
+                newSkillId = skillIdList.Count == 0 ? 0 : skillIdList[skillIdList.Count - 1];
             }else if(indexOfSkill == 0)
             {
                 newSkillId = 0;
@@ -172,7 +172,7 @@ namespace Hotfix
             int newSkillId;
             if (indexOfSkill == -1)
             {
-                newSkillId = skillIdList[0];
+                newSkillId = skillIdList.Count == 0 ? 0 : skillIdList[0];
             }
             else if (indexOfSkill == skillIdList.Count-1)
             {

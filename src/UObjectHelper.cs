@@ -133,11 +133,11 @@ namespace Hotfix
             var viewport_position = camera.WorldToViewportPoint(world_position);
             var canvas_rect = canvas.GetComponent<RectTransform>();
             Vector2 canvas_size = canvas_rect.sizeDelta;
-            // The viewport point is 0..1 from the bottom-left. The result is the canvas centre
-            // minus that point scaled to canvas size. Example: a 1920x1080 canvas and viewport
-            // (0.25, 0.75) give (960-480, 540-810) = (480, -270).
-            return new Vector2(((canvas_size.x * 0.5f) - viewport_position.x * canvas_size.x),
-                ((canvas_size.y * 0.5f) - viewport_position.y * canvas_size.y));
+            // The viewport point is 0..1 from the bottom-left. The result is that point scaled to
+            // canvas size, less the canvas centre. Example: a 1920x1080 canvas and viewport
+            // (0.25, 0.75) give (480-960, 810-540) = (-480, 270).
+            return new Vector2((viewport_position.x * canvas_size.x - (canvas_size.x * 0.5f)),
+                (viewport_position.y * canvas_size.y - (canvas_size.y * 0.5f)));
         }
 
         /// <summary>
@@ -208,12 +208,12 @@ namespace Hotfix
 
         public static void SetLocalPositionX(this Transform t, float x)
         {
-            t.localPosition = new Vector3(x, t.position.y);
+            t.localPosition = new Vector3(x, t.localPosition.y, t.localPosition.z);
         }
 
         public static void SetLocalPositionY(this Transform t, float y)
         {
-            t.localPosition = new Vector3(t.position.x, y);
+            t.localPosition = new Vector3(t.localPosition.x, y, t.localPosition.z);
         }
 
         public static void SetPosition(this Transform t, Vector3 v)
@@ -229,14 +229,12 @@ namespace Hotfix
 
         public static void SetPositionX(this Transform t, float x)
         {
-            // The two-argument Vector3 sets z to 0, so the current z is not kept.
-            t.position = new Vector3(x, t.position.y);
+            t.position = new Vector3(x, t.position.y, t.position.z);
         }
 
         public static void SetPositionY(this Transform t, float y)
         {
-            // The two-argument Vector3 sets z to 0, so the current z is not kept.
-            t.position = new Vector3(t.position.x, y);
+            t.position = new Vector3(t.position.x, y, t.position.z);
         }
 
         public static void SetLocalScale(this Transform t, float scale)

@@ -174,9 +174,9 @@ namespace Hotfix
             var reward = await ApiFight.EndExp();
             if (reward != null)
             {
-                // Only an experience reward opens the popup. With none, nothing is shown and hero
-                // and coin data stay as they were.
-                if (reward.ExpReward > 0)
+                // An experience or coin reward opens the popup. With neither, nothing is shown and
+                // hero and coin data stay as they were.
+                if (reward.ExpReward > 0 || reward.CoinReward > 0)
                 {
                     var rwdExp = reward.ExpReward > 0 ? $"经验[{reward.ExpReward}]" : "";
                     var rwdCoin = reward.CoinReward > 0 ? $"金币[{reward.CoinReward}]" : "";

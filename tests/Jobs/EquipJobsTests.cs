@@ -100,7 +100,7 @@ namespace Tests.Jobs
         public void Lock_IsKeptAndStopsTheSale()
         {
             ClientEquipment piece = null;
-            var (user, _) = TestServer.NewPlayer(p =>
+            var (user, player) = TestServer.NewPlayer(p =>
             {
                 TestServer.Fill(p.Package.Equipments, 119);
                 piece = TestServer.Give(p, 2);
@@ -108,8 +108,15 @@ namespace Tests.Jobs
             using var game = new Game();
             game.OpenEquip(user);
             game.ClickLastSlot();
-            game.Click(Panel + "ToggleLock");
+            // The panel closes while the lock is on its way: the answer still reaches the backpack's piece.
+            lock (TestServer.Instance.State)
+            {
+                game.Click(Panel + "ToggleLock");
+                game.Click(Panel + "Close");
+            }
             game.WaitUntil(() => piece.Locked);
+            game.ClickLastSlot();
+            game.WaitFor(Panel + "ToggleLock", "isOn=True");
             game.Click(Panel + "ButtonGroup/ButtonSell");
             game.WaitFor("ContentText", "锁定的装备不能出售");
 
@@ -118,6 +125,13 @@ namespace Tests.Jobs
             game.WaitFor(Panel + "ToggleLock", "isOn=True");
             game.Click(Panel + "ToggleLock");
             game.WaitUntil(() => !piece.Locked);
+
+            // A refused change turns the toggle back once, and sends nothing more.
+            TestServer.Read(() => player.Package.Equipments.Remove(piece));
+            game.Click(Panel + "ToggleLock");
+            game.Run("wait 1");
+            Assert.Equal(1, game.Count("装备不存在"));
+            game.WaitFor(Panel + "ToggleLock", "isOn=False");
             game.Quit();
             Assert.Empty(game.Errors);
         }

@@ -1,6 +1,8 @@
 using System.Linq;
 using Hotfix;
 using Hotfix.Dto;
+using UnityEngine;
+using UnityEngine.UI;
 using Xunit;
 
 namespace Tests.Rules
@@ -145,6 +147,31 @@ namespace Tests.Rules
             game.WaitFor("ContentText", "锁定的装备不能洗炼");
             game.Quit();
             Assert.Empty(game.Errors);
+        }
+
+        /// <summary>
+        /// The storage tab shown before the storage has come (the fetch Awake starts) draws it once it comes.
+        /// </summary>
+        [Fact]
+        public void StorageShownBeforeItsFetchEnds_IsDrawnWhenItEnds()
+        {
+            Engine.Start();
+            var p = Engine.Enter();
+            lock (TestServer.Instance.State)
+            {
+                TestServer.Fill(p.Storage.Equipments, 3);
+            }
+            var store = Hotfix.App.Scene.GetComponent<Main>().GetComponent<UIEquip>().GetComponent<UIEquipStore>();
+            Data.Storage = null;
+            store.UpdateAll();
+            store.SetActive(true);
+            for (var i = 0; i < 10 * PlayerLoopHost.FrameRate && Data.Storage == null; i++)
+            {
+                PlayerLoopHost.RunFrameInRealTime();
+            }
+            Assert.Equal("仓库 3/240", store.GameObject.GetRefComponent<Text>("TextCnt").text);
+            store.SetActive(false);
+            Assert.Empty(Engine.Errors);
         }
 
         [Fact]

@@ -339,6 +339,29 @@ namespace Tests.Rules
             Assert.Equal(2, rogue.GetRoundStatus(RoundStatusType.RoguePoison).Value);
         }
 
+        /// <summary>
+        /// Each attack ends once: a forced attack that lands, and a timed attack the target blocks, add one stack each.
+        /// </summary>
+        [Fact]
+        public void Rogue_PoisonGrowsOncePerAttack_ForcedOrBlocked()
+        {
+            var rogue = Fighters.Unit(HeroType.Rogue, dex: 10);
+            var crusader = Fighters.Unit(HeroType.Crusader, hp: 100000);
+            var processor = Fighters.Load(rogue, crusader);
+            Fighters.Cast(processor, rogue, crusader, 401, 10);
+            var attacks = processor.GetUnitProcess(rogue.UnitId).AttackProcessor;
+            attacks.ForceAtk(crusader);
+            attacks.Process(0);
+            Assert.True(crusader.CrtHp < 100000);
+            Assert.Equal(1, rogue.GetRoundStatus(RoundStatusType.RoguePoison).Value);
+
+            Fighters.Cast(processor, crusader, rogue, 201, 67);
+            var hp = crusader.CrtHp;
+            attacks.Process(rogue.GetTotalAtkSpd());
+            Assert.Equal(hp, crusader.CrtHp);
+            Assert.Equal(2, rogue.GetRoundStatus(RoundStatusType.RoguePoison).Value);
+        }
+
         [Fact]
         public void Rogue_Skill402HitsForRaisedAtkTimesPoisonAndMarksTheTarget()
         {
